@@ -27,6 +27,12 @@ namespace CircleProgressBar
             AnimationSpeed = 0.05F;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) Updater.Dispose();
+            base.Dispose(disposing);
+        }
+
         void Animator_Tick(object sender, EventArgs e)
         {
             
@@ -60,7 +66,8 @@ namespace CircleProgressBar
 
         private float Clamp(float value, float min, float max)
         {
-            if (value > max) value = max;
+            // Not-a-number, as from Value 0 of Maximum 0, is taken as max.
+            if (!(value <= max)) value = max;
             if (value < min) value = min;
 
             return value;
@@ -85,7 +92,7 @@ namespace CircleProgressBar
                     Graphics graphics = pe.Graphics;
 
                     graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                    graphics.FillEllipse(new SolidBrush(CircleColor), new RectangleF(0, 0, Width, Height));
+                    using (Brush brush = new SolidBrush(CircleColor)) graphics.FillEllipse(brush, new RectangleF(0, 0, Width, Height));
 
                     // Fraction filled, clamped to 0..1: Value 25 of Maximum 100 gives 1 - 0.75 =
                     // 0.25; values past either end draw an empty or full ring.
@@ -96,7 +103,7 @@ namespace CircleProgressBar
                     Smoothed = Smoothed + (perc - Smoothed) / (float)(Smoothing);
 
                     // The sweep starts at -90 degrees so the fill grows clockwise from the top.
-                    graphics.FillPie(new SolidBrush(ProgressColor), new Rectangle(0, 0, Width, Height), -90, Smoothed * 360F);
+                    using (Brush brush = new SolidBrush(ProgressColor)) graphics.FillPie(brush, new Rectangle(0, 0, Width, Height), -90, Smoothed * 360F);
                     
                     float width = Clamp(Width - ProgressWidth, 0.0F, Width);
                     float height = Clamp(Height - ProgressWidth, 0.0F, Height);
@@ -104,25 +111,25 @@ namespace CircleProgressBar
                     // by ProgressWidth, so the ring thickness is half of ProgressWidth; when
                     // ProgressWidth is at least the size, the disc has zero size and the pie stays
                     // solid.
-                    graphics.FillEllipse(new SolidBrush(BackColor), new RectangleF(Width / 2 - width / 2, Height / 2 - height / 2, width, height));
+                    using (Brush brush = new SolidBrush(BackColor)) graphics.FillEllipse(brush, new RectangleF(Width / 2 - width / 2, Height / 2 - height / 2, width, height));
                 }
                 else
                 {
                     Graphics graphics = pe.Graphics;
 
                     graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                    graphics.FillEllipse(new SolidBrush(CircleColor), new RectangleF(0, 0, Width, Height));
+                    using (Brush brush = new SolidBrush(CircleColor)) graphics.FillEllipse(brush, new RectangleF(0, 0, Width, Height));
 
                     float perc = 1 - Clamp((Maximum - Value) / (float)Maximum, 0.0F, 1.0F);
                     Smoothed = Smoothed + (perc - Smoothed) / (float)(Smoothing);
 
                     // In busy mode the arc starts at the rotating Marquee angle and its length
                     // follows Value unsmoothed.
-                    graphics.FillPie(new SolidBrush(ProgressColor), new Rectangle(0, 0, Width, Height), Marquee, (Value / (float)Maximum) * 360F);
+                    using (Brush brush = new SolidBrush(ProgressColor)) graphics.FillPie(brush, new Rectangle(0, 0, Width, Height), Marquee, (Value / (float)Maximum) * 360F);
 
                     float width = Clamp(Width - ProgressWidth, 0.0F, Width);
                     float height = Clamp(Height - ProgressWidth, 0.0F, Height);
-                    graphics.FillEllipse(new SolidBrush(BackColor), new RectangleF(Width / 2 - width / 2, Height / 2 - height / 2, width, height));
+                    using (Brush brush = new SolidBrush(BackColor)) graphics.FillEllipse(brush, new RectangleF(Width / 2 - width / 2, Height / 2 - height / 2, width, height));
                 }
             } catch (Exception)
             {

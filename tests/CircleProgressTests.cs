@@ -59,6 +59,11 @@ namespace CircleProgressBar.Tests
             circle.Value = 25;
             circle.ProgressWidth = 100;
             Assert.Equal(Progress, At(Draw(circle), 45, 10));
+            circle.Value = circle.Maximum = 0;
+            Draw(circle);
+            circle.Value = 25;
+            circle.Maximum = 100;
+            Assert.Equal(Progress, At(Draw(circle), 45, 10));
         }
 
         [Fact]
