@@ -100,7 +100,7 @@ namespace CircleProgressBar
                     // Each paint moves Smoothed 1/Smoothing of the remaining gap toward the
                     // target, so with Smoothing 32 a jump from 0 to 1 covers about 3% per frame;
                     // Smoothing of zero makes the step infinite.
-                    Smoothed = Smoothed + (perc - Smoothed) / (float)(Smoothing);
+                    Smoothed = Smoothed + (perc - Smoothed) / Smoothing;
 
                     // The sweep starts at -90 degrees so the fill grows clockwise from the top.
                     using (Brush brush = new SolidBrush(ProgressColor)) graphics.FillPie(brush, new Rectangle(0, 0, Width, Height), -90, Smoothed * 360F);
@@ -121,7 +121,7 @@ namespace CircleProgressBar
                     using (Brush brush = new SolidBrush(CircleColor)) graphics.FillEllipse(brush, new RectangleF(0, 0, Width, Height));
 
                     float perc = 1 - Clamp((Maximum - Value) / (float)Maximum, 0.0F, 1.0F);
-                    Smoothed = Smoothed + (perc - Smoothed) / (float)(Smoothing);
+                    Smoothed = Smoothed + (perc - Smoothed) / Smoothing;
 
                     // In busy mode the arc starts at the rotating Marquee angle and its length
                     // follows Value unsmoothed.
